@@ -35,13 +35,9 @@ public static class Scene
         uiRoot = new GameObject("UI Root");
         UIRootCtrl root = uiRoot.AddComponent<UIRootCtrl>();
 
-        root.MainMenuWnd = Window("MainMenuWnd");
-        root.MainMenuWnd.AddComponent<WndMainMenu>();
-        Button(root.MainMenuWnd, "Start", "StartClicked");
-        Button(root.MainMenuWnd, "More games", "MoreGamesClicked");
+        root.MainMenuWnd = Window<WndMainMenu>("MainMenuWnd", ("Start", "StartClicked"), ("More games", "MoreGamesClicked"));
 
-        root.LevelSelectWnd = Window("LevelSelectWnd");
-        root.LevelSelectWnd.AddComponent<LevelSelectWnd>();
+        root.LevelSelectWnd = Window<LevelSelectWnd>("LevelSelectWnd");
         LevelListBuilder builder = root.LevelSelectWnd.AddComponent<LevelListBuilder>();
         builder.uiGrid = Child("Grid", root.LevelSelectWnd).AddComponent<UIGrid>();
         builder.OneItem = Child("OneLevel", root.LevelSelectWnd);
@@ -57,8 +53,7 @@ public static class Scene
         Button(root.LevelSelectWnd, "Back", "BackPressed");
         Button(root.LevelSelectWnd, "More games", "MoreGamesPressed");
 
-        GameObject play = root.GamePlayWnd = Window("GamePlayWnd");
-        play.AddComponent<WndGameplay>();
+        GameObject play = root.GamePlayWnd = Window<WndGameplay>("GamePlayWnd");
         LevelCtrl levels = new GameObject("LevelCtrl").AddComponent<LevelCtrl>();
         levels.CurrentLevelTextGUI = Child("LevelNum", play).AddComponent<UILabel>();
         levels.ResetLevelButton = Button(play, "Reset", "ResetPressed");
@@ -68,27 +63,12 @@ public static class Scene
         Button(play, "Right", null, "TorqRightPressed", "TorqRightReleased");
         Button(play, "Jump", null, "JumpPressed", "JumpReleased");
 
-        root.LevelFailWnd = Window("LevelFailWnd");
-        root.LevelFailWnd.AddComponent<WndLevelFail>();
-        Button(root.LevelFailWnd, "Restart", "RestartClicked");
-        Button(root.LevelFailWnd, "Levels", "SelectLevelClicked");
-        Button(root.LevelFailWnd, "Menu", "MainMenuClicked");
-        Button(root.LevelFailWnd, "More games", "MoreGamesClicked");
-
-        root.LevelWinWnd = Window("LevelWinWnd");
-        root.LevelWinWnd.AddComponent<WndLevelWin>();
-        Button(root.LevelWinWnd, "Next", "NextLevelClicked");
-        Button(root.LevelWinWnd, "Levels", "SelectLevelClicked");
-        Button(root.LevelWinWnd, "Menu", "MainMenuClicked");
-        Button(root.LevelWinWnd, "More games", "MoreGamesClicked");
-
-        root.GameWinWnd = Window("GameWinWnd");
-        root.GameWinWnd.AddComponent<WndLevelWin>();
-        Button(root.GameWinWnd, "Levels", "SelectLevelClicked");
-        Button(root.GameWinWnd, "Menu", "MainMenuClicked");
-        Button(root.GameWinWnd, "More games", "MoreGamesClicked");
-
-        root.PauseWnd = Window("PauseWnd");
+        (string, string) levelsButton = ("Levels", "SelectLevelClicked"), menuButton = ("Menu", "MainMenuClicked"), moreButton = ("More games", "MoreGamesClicked");
+        root.LevelFailWnd = Window<WndLevelFail>("LevelFailWnd", ("Restart", "RestartClicked"), levelsButton, menuButton, moreButton);
+        root.LevelWinWnd = Window<WndLevelWin>("LevelWinWnd", ("Next", "NextLevelClicked"), levelsButton, menuButton, moreButton);
+        root.GameWinWnd = Window<WndLevelWin>("GameWinWnd", levelsButton, menuButton, moreButton);
+        root.PauseWnd = Child("PauseWnd", uiRoot);
+        root.PauseWnd.SetActive(false);
 
         levels.LevelsList = new List<OneLevel>();
         for (int i = 0; i < 3; i++)
@@ -133,10 +113,15 @@ public static class Scene
         return go;
     }
 
-    static GameObject Window(string name)
+    /// <summary>
+    /// An inactive window under the UI Root with its script and its click buttons.
+    /// </summary>
+    static GameObject Window<T>(string name, params (string label, string onClick)[] buttons) where T : Component, new()
     {
         GameObject wnd = Child(name, uiRoot);
         wnd.SetActive(false);
+        wnd.AddComponent<T>();
+        foreach (var button in buttons) Button(wnd, button.label, button.onClick);
         return wnd;
     }
 

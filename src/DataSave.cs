@@ -25,12 +25,14 @@ public class DataSave : MonoBehaviour {
     }
 
     /// <summary>
-    /// Overwrites the stored value; it never compares with the previous one, so a lower index would
-    /// lower progress.
+    /// Keeps the higher of the stored and the new value, so a lower index never lowers progress.
     /// </summary>
     public void SaveLastLevel(int lastUnlockedLevel)
     {
-        PlayerPrefs.SetInt("SavedLevel", lastUnlockedLevel);
+        if (lastUnlockedLevel > GetLastLevel())
+        {
+            PlayerPrefs.SetInt("SavedLevel", lastUnlockedLevel);
+        }
     }
 
     void Awake()

@@ -323,6 +323,10 @@ public class LevelCtrl : MonoBehaviour {
                     Instantiate(PlayerPrefab, LevelsList[num].StartPlayerPoint.position, Quaternion.identity) as GameObject;
                 // Player always faces 90 degrees around Y whatever the spawn point's rotation.
                 currentPlayer.transform.eulerAngles = new Vector3(0, 90, 0);
+                if (CameraFollow2D.Instance)
+                {
+                    CameraFollow2D.Instance.target = currentPlayer.transform;
+                }
             }
             else
             {

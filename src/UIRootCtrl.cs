@@ -155,12 +155,9 @@ public class UIRootCtrl : MonoBehaviour {
         GameWinWnd.SetActive(false);
     }
 
-    /// <summary>
-    /// The log text says "ShowGameWinWnd" though this method shows the pause window.
-    /// </summary>
     public void ShowPauseWnd()
     {
-        Debug.Log("ShowGameWinWnd");
+        Debug.Log("ShowPauseWnd");
         HideAllWnd();
         if (!PauseWnd)
         {

@@ -23,12 +23,20 @@ static class Game
     /// </summary>
     public static string Play(params string[] commands)
     {
+        return Log(() =>
+        {
+            foreach (string command in commands) Scene.Run(command);
+        });
+    }
+
+    public static string Log(Action action)
+    {
         TextWriter console = Console.Out;
         var log = new StringWriter();
         Console.SetOut(log);
         try
         {
-            foreach (string command in commands) Scene.Run(command);
+            action();
         }
         finally
         {
