@@ -41,7 +41,7 @@ namespace UnityEngine
                 }
             }
             copy.transform.position = position;
-            if (copy.activeSelf) Engine.Enable(copy.Hierarchy());
+            Engine.Enable(copy.Hierarchy());
             return copy;
         }
 
@@ -342,13 +342,13 @@ namespace UnityEngine
             loading = true;
             build();
             loading = false;
-            Enable(objects.Skip(kept).Where(g => g.activeInHierarchy).ToList());
+            Enable(objects.Skip(kept).ToList());
         }
 
         internal static void Enable(List<GameObject> list)
         {
             if (loading) return;
-            foreach (GameObject go in list)
+            foreach (GameObject go in list.Where(g => g.activeInHierarchy))
             {
                 foreach (Component c in go.components.ToList())
                 {
