@@ -53,7 +53,7 @@ public class CameraFollow2D : MonoBehaviour {
 	}
 		
 	void LateUpdate () {
-        if (target != null)
+        if (target != null && cam != null)
         {
             // Each frame closes 2.6 * deltaTime of the remaining gap; at 60 fps that is about 4.3%
             // per frame.
@@ -67,7 +67,9 @@ public class CameraFollow2D : MonoBehaviour {
             followY += (targY - followY) * dampFactor;
             followZ += (targZ - followZ) * dampFactor;
 
-            // cam is assigned only in the surviving instance's Start.
+            // cam is assigned only in the surviving instance's Start. The rig moves to the eased
+            // follow point in x and y and keeps its start depth, as a 2D camera does.
+            cam.transform.position = new Vector3(followX, followY, startPos.z);
             cam.transform.LookAt(target);
         }
 	}

@@ -158,7 +158,7 @@ public class LevelCtrl : MonoBehaviour {
     {
         if (currentPlayer)
         {
-            currentPlayer.SetActive(false);
+            Destroy(currentPlayer);
         }
     }
 
@@ -177,7 +177,6 @@ public class LevelCtrl : MonoBehaviour {
         // открыть следующий уровень в ListWnd
         SaveLastUnlockedLevel(currentLevelNum + 1);
         StartCoroutine(LevelWinDelay(1.0f));
-        ShowResetButton(true);
     }
 
     /// <summary>
@@ -193,10 +192,15 @@ public class LevelCtrl : MonoBehaviour {
     }
 
     /// <summary>
-    /// Relies on LoadLevel's range check when the last level has been finished.
+    /// After the last level there is no next one to load, so the game-complete window is shown.
     /// </summary>
     public void LoadNextLevel()
     {
+        if (currentLevelNum + 1 >= LevelsList.Count)
+        {
+            UIRootCtrl.Instance.ShowGameWinWnd();
+            return;
+        }
         LoadLevel(currentLevelNum + 1, false);
     }
 
@@ -245,6 +249,8 @@ public class LevelCtrl : MonoBehaviour {
         {
             UIRootCtrl.Instance.ShowLevelWinWnd();
         }
+
+        ShowResetButton(true);
     }
 
     /// <summary>
@@ -306,7 +312,7 @@ public class LevelCtrl : MonoBehaviour {
     {
         if (currentFinishZone)
         {
-            currentFinishZone.SetActive(false);
+            Destroy(currentFinishZone);
         }
     }
 

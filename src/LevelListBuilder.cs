@@ -18,12 +18,12 @@ public class LevelListBuilder : MonoBehaviour {
 
     void Refresh()
     {
-        // Earlier items are deactivated, not destroyed, before being rebuilt.
+        // Earlier items are destroyed before being rebuilt.
         if (ListItemForCleear.Count > 0)
         {
             foreach (GameObject item in ListItemForCleear)
             {
-                item.SetActive(false);
+                Destroy(item);
             }
 
             ListItemForCleear.Clear();

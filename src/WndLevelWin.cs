@@ -33,8 +33,7 @@ public class WndLevelWin : MonoBehaviour {
 
         if (LevelCtrl.Instance)
         {
-            // After the last level, LoadNextLevel fails the range check, so the gameplay window
-            // opens without a new level.
+            // After the last level, LoadNextLevel shows the game-complete window instead.
             LevelCtrl.Instance.LoadNextLevel();
         }
 

@@ -21,6 +21,9 @@ public class PlayTests
         Assert.InRange(Bike.position.x, 9f, 11f);
         Assert.Same(Bike, CameraFollow2D.Instance.target);
         Assert.NotEqual(yaw, CameraFollow2D.Instance.transform.eulerAngles.y);
+        Vector3 cam = CameraFollow2D.Instance.transform.position;
+        Assert.True(cam.x < 20 && cam.y < 10, "the camera follows the bike");
+        Assert.Equal(-30f, cam.z);
         Assert.InRange(Motorcycle_Controller.Instance.GetComponent<CameraTargetRotator>().cameraTarget.localEulerAngles.y, 29.5f, 30.5f);
 
         Game.Play("wait 1");
@@ -64,6 +67,8 @@ public class PlayTests
         Game.Play("click Start", "click 3");
         Ride();
         Assert.Same(UIRootCtrl.Instance.GameWinWnd, Game.Shown());
+        Game.Log(() => UIRootCtrl.Instance.GameWinWnd.SendMessage("NextLevelClicked"));
+        Assert.Same(UIRootCtrl.Instance.GameWinWnd, Game.Shown());
     }
 
     [Fact]
@@ -91,7 +96,7 @@ public class PlayTests
 
         string log = Game.Play("click Reset");
         Assert.NotSame(old, Bike);
-        Assert.False(old.gameObject.activeSelf);
+        Assert.False((bool)old.gameObject);
         Assert.Equal((0f, 0f), (Bike.position.x, Speed));
         Assert.True(LevelCtrl.Instance.IsNowPlaying());
         log += Game.Play("click Reset", "click Reset", "click Reset");
@@ -179,9 +184,9 @@ public class PlayTests
         Game.Play("click Start", "click 1");
 
         LevelCtrl.Instance.OnCloseGameplay();
-        Assert.False(Bike.gameObject.activeSelf);
+        Assert.False((bool)Bike.gameObject);
         var zone = (GameObject)typeof(LevelCtrl).GetField("currentFinishZone", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(LevelCtrl.Instance);
-        Assert.False(zone.activeSelf);
+        Assert.False((bool)zone);
 
         Assert.Contains("ShowPauseWnd", Game.Log(UIRootCtrl.Instance.ShowPauseWnd));
         Assert.Same(UIRootCtrl.Instance.PauseWnd, Game.Shown());
