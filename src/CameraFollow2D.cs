@@ -24,7 +24,7 @@ public class CameraFollow2D : MonoBehaviour {
 	/// </summary>
 	void Awake ()
 	{
-        startPos = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z);
+        startPos = this.transform.position;
 
         targX = startPos.x;
         targY = startPos.y;

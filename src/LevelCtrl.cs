@@ -184,10 +184,9 @@ public class LevelCtrl : MonoBehaviour {
     /// </summary>
     void UnlockNextLevel()
     {
-        int currentLevel = currentLevelNum;
-        if (currentLevel + 1 < LevelsList.Count)
+        if (currentLevelNum + 1 < LevelsList.Count)
         {
-            LevelsList[currentLevel + 1].IsBlocked = false;
+            LevelsList[currentLevelNum + 1].IsBlocked = false;
         }
     }
 
