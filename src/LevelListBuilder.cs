@@ -68,14 +68,14 @@ public class LevelListBuilder : MonoBehaviour {
             // space.
             newItem.transform.parent = uiGrid.transform;
             newItem.transform.localScale = new Vector3(1, 1, 1);
-            newItem.transform.localPosition = new Vector3(0, 0, 0);
+            newItem.transform.localPosition = Vector3.zero;
 
             bool blocked = LevelCtrl.Instance.LevelsList[i - 1].IsBlocked;
 
-            string numLevel = (i).ToString();
-            int setLevelNum = i - 1;
+            string numLevel = i.ToString();
+            int levelNum = i - 1;
 
-            SetupOneItem(newItem, numLevel, blocked, setLevelNum);
+            SetupOneItem(newItem, numLevel, blocked, levelNum);
             ListItemForCleear.Add(newItem);
         }
 
@@ -83,7 +83,7 @@ public class LevelListBuilder : MonoBehaviour {
         uiGrid.enabled = true;
     }
 
-    void SetupOneItem(GameObject oneItem, string levelNum, bool isBlocked, int levelNumInt)
+    void SetupOneItem(GameObject oneItem, string numLevel, bool isBlocked, int levelNum)
     {
         GridItemSetuper gs = oneItem.GetComponent<GridItemSetuper>();
         if (!gs)
@@ -91,7 +91,7 @@ public class LevelListBuilder : MonoBehaviour {
             Debug.LogError("LevelListBuider: GridItemSetuper not found");
             return;
         }
-        gs.Setup(levelNum, isBlocked, levelNumInt);
+        gs.Setup(numLevel, isBlocked, levelNum);
     }
 
     void Start()
